@@ -1,0 +1,41 @@
+using System;
+using System.Diagnostics;
+using System.Reflection;
+using System.IO;
+
+namespace CHTRestart
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            if (args.Length == 0)
+            {
+                return;
+            }
+
+            string path = new FileInfo(Assembly.GetExecutingAssembly().GetName().CodeBase).DirectoryName;
+            // Trailing separator is ensured so the executable name can be appended directly.
+            if (!path.EndsWith("\\"))
+            {
+                path += "\\";
+            }
+
+            try
+            {
+                // Process.GetProcessById throws ArgumentException when no process has this id,
+                // meaning the parent already exited; the empty catch then launches the editor
+                // immediately. A non-numeric argument throws FormatException instead.
+                Process parent = Process.GetProcessById(int.Parse(args[0]));
+                parent.WaitForExit();
+            }
+            catch (ArgumentException)
+            {
+            }
+
+            ProcessStartInfo p = new ProcessStartInfo();
+            p.FileName = path + "CHTEditor.exe";
+            Process.Start(p);
+        }
+    }
+}
