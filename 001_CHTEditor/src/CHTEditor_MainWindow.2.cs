@@ -593,7 +593,7 @@ namespace CHTEditor
                     // Value names come only from the HomeLevel1 section of the file and are
                     // applied to all six sections. A name that appears only in another section is
                     // not imported.
-                    List<string> names = CHTEditor_MainWindow.GetItemsInSection("HomeLevel1", settings1);
+                    List<string> names = CHTEditor_MainWindow.GetItemsInSection("Telnevo.HomeLevel1", settings1);
                     // Must list the same sections in the same order as the export in
                     // ExportSettings.
                     string[] sections = { "HomeLevel0", "HomeLevel1", "HomeLevel2", "HomeLevel3", "NewHomeLandscape", "CHTLockscreen" };
@@ -893,6 +893,7 @@ namespace CHTEditor
             if (!CheckVersion())
             {
                 this.Close();
+                return;
             }
 
             if (!ImportSettings(ImportFilename))

@@ -6,7 +6,6 @@ using System.Linq;
 using Microsoft.Win32;
 using StedySoft.SenseSDK;
 using StedySoft.SenseSDK.DrawingCE.SenseAPIs;
-using StedySoft.SenseSDK.ApplicationsAPIs;
 using StedySoft.SenseSDK.DrawingCE;
 using Microsoft.WindowsCE.Forms;
 

@@ -25,12 +25,12 @@ namespace CHTEditor
                    // two, no shortcut is made.
                    if (args.Length > 2)
                    {
-	                   Application.Run(new CHTEditor_MainWindow(args[1], (args[2].ToUpper() == "/CREATESHORTCUT")));
+	                   Run(new CHTEditor_MainWindow(args[1], (args[2].ToUpper() == "/CREATESHORTCUT")));
 	                   return;
                    }
                    if (args.Length > 1)
                    {
-	                   Application.Run(new CHTEditor_MainWindow(args[1], false));
+	                   Run(new CHTEditor_MainWindow(args[1], false));
 	                   return;
                    }
                 }
@@ -38,21 +38,32 @@ namespace CHTEditor
                 {
                     if (args.Length > 1)
                     {
-	                    Application.Run(new CHTEditor_MainWindow(args[1]));
+	                    Run(new CHTEditor_MainWindow(args[1]));
 	                    return;
                     }
                 }
                 else if (args.Length == 1)
                 {
-                    Application.Run(new CHTEditor_MainWindow(args[0]));
+                    Run(new CHTEditor_MainWindow(args[0]));
                     return;
                 }
             }
             else
             {
-                Application.Run(new CHTEditor_MainWindow());
+                Run(new CHTEditor_MainWindow());
             }
         }
 
+        /// <summary>
+        /// A window that closed itself in its constructor (the command-line starts, a restart) has
+        /// nothing to run.
+        /// </summary>
+        static void Run(Form form)
+        {
+            if (!form.IsDisposed)
+            {
+                Application.Run(form);
+            }
+        }
 	}
 }

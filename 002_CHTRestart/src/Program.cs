@@ -14,7 +14,7 @@ namespace CHTRestart
                 return;
             }
 
-            string path = new FileInfo(Assembly.GetExecutingAssembly().GetName().CodeBase).DirectoryName;
+            string path = new FileInfo(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName).DirectoryName;
             // Trailing separator is ensured so the executable name can be appended directly.
             if (!path.EndsWith("\\"))
             {

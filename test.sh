@@ -1,0 +1,15 @@
+#!/bin/bash
+# Installs what is missing (Mono, Xvfb), builds both programs, the stand-ins and the tests, and
+# runs the tests under Xvfb with a registry of their own (HKCU in $HOME, HKLM and HKCR in
+# $MONO_REGISTRY_PATH), so that the machine's registry is never touched.
+set -e
+cd "$(dirname "$0")"
+if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command -v xauth >/dev/null; then
+    apt-get update
+    DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel xvfb xauth
+fi
+dotnet build CHTEditor.slnx
+runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+registry="$(mktemp -d)"
+HOME="$registry" MONO_REGISTRY_PATH="$registry/machine" MONO_IOMAP=all PATH="$PWD/build:$PATH" \
+    xvfb-run -a mono "$runner" build/CHTEditor.Tests.dll -parallel none
