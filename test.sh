@@ -11,5 +11,6 @@ fi
 dotnet build CHTEditor.slnx
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 registry="$(mktemp -d)"
-HOME="$registry" MONO_REGISTRY_PATH="$registry/machine" MONO_IOMAP=all PATH="$PWD/build:$PATH" \
-    xvfb-run -a mono "$runner" build/CHTEditor.Tests.dll -parallel none
+cd build
+HOME="$registry" MONO_REGISTRY_PATH="$registry/machine" MONO_IOMAP=all \
+    xvfb-run -a mono "$runner" CHTEditor.Tests.dll -parallel none

@@ -81,7 +81,7 @@ namespace CHTEditor
             }
 
             // Now ask user if he wants to overwrite existing settings
-            if( SenseMessageBox.Show( language.QUESTION_IMPORT_OVERWRITE + "?", language.MENU_IMPORT_SETTINGS, SenseMessageBoxButtons.YesNoCancel ) == DialogResult.No )
+            if( SenseMessageBox.Show( language.QUESTION_IMPORT_OVERWRITE + "?", language.MENU_IMPORT_SETTINGS, SenseMessageBoxButtons.YesNoCancel ) != DialogResult.Yes )
             {
                 return;
             }

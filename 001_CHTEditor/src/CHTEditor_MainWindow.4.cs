@@ -22,15 +22,15 @@ namespace CHTEditor
         private const int POWER_STATE_RESET = 0x00800000;
 
         /// <summary>
-        /// The folder of CHTEditor.exe in the device's backslash form, ending in a backslash, so
-        /// that a file name can be appended directly.
+        /// The folder of CHTEditor.exe, ending in a separator, so that a file name can be appended
+        /// directly.
         /// </summary>
         public static string ApplicationFolder
         {
             get
             {
                 string exe = Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
-                return Path.GetDirectoryName(exe).Replace('/', '\\').TrimEnd('\\') + "\\";
+                return Path.GetDirectoryName(exe) + Path.DirectorySeparatorChar;
             }
         }
 
@@ -209,12 +209,30 @@ namespace CHTEditor
         /// </summary>
         private void RestartManila()
         {
-            foreach (Process manila in Process.GetProcessesByName("manila"))
+            foreach (Process process in Process.GetProcesses())
             {
-                manila.Kill();
-                manila.WaitForExit();
+                if (IsManila(process))
+                {
+                    process.Kill();
+                    process.WaitForExit();
+                }
             }
             Process.Start("manila.exe");
+        }
+
+        /// <summary>
+        /// Mono names every managed process after its runtime, so there the command line tells
+        /// which one runs manila.exe.
+        /// </summary>
+        private static bool IsManila(Process Candidate)
+        {
+            if (Candidate.ProcessName.ToLower() == "manila")
+            {
+                return true;
+            }
+            string commandLine = "/proc/" + Candidate.Id + "/cmdline";
+            string[] arguments = File.Exists(commandLine) ? File.ReadAllText(commandLine).Split('\0') : new string[0];
+            return arguments.Length > 1 && arguments[0].Contains("mono") && Array.Exists(arguments, a => a.EndsWith("manila.exe"));
         }
 
         /// <summary>

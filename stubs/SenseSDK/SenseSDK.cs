@@ -170,14 +170,14 @@ namespace StedySoft.SenseSDK
         private Label lblPrimary = new Label();
         private Label lblSecondary = new Label();
         private Image mThumbnail;
+        private List<Control> mRight = new List<Control>();
 
         protected SensePanelBase()
         {
             Size = new Size(460, ItemHeight);
             lblPrimary.Font = new Font(Font, FontStyle.Bold);
-            lblPrimary.SetBounds(10, 6, 310, 24);
+            lblPrimary.UseMnemonic = lblSecondary.UseMnemonic = false;
             lblSecondary.ForeColor = Color.Gray;
-            lblSecondary.SetBounds(10, 32, 310, 24);
             lblPrimary.Click += delegate { UserClick(); };
             lblSecondary.Click += delegate { UserClick(); };
             Click += delegate { UserClick(); };
@@ -207,7 +207,7 @@ namespace StedySoft.SenseSDK
             set
             {
                 mThumbnail = value;
-                lblPrimary.Left = lblSecondary.Left = (value == null) ? 10 : 62;
+                PerformLayout();
                 Invalidate();
             }
         }
@@ -218,9 +218,24 @@ namespace StedySoft.SenseSDK
         /// <summary>Puts a control of the item's own Offset pixels left of the row's right end.</summary>
         protected void AddRight(Control Item, int Offset, int Width)
         {
-            Item.SetBounds(450 - Offset, 14, Width, 36);
-            Item.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            Item.Tag = Offset;
+            Item.Width = Width;
+            mRight.Add(Item);
             Controls.Add(Item);
+        }
+
+        /// <summary>Lays the row out in fixed pixels, whatever scaling the form applied.</summary>
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            int left = (mThumbnail == null) ? 10 : 62;
+            int right = 10;
+            foreach (Control item in mRight)
+            {
+                item.SetBounds(Width - 10 - (int)item.Tag, 14, item.Width, 36);
+                right = Math.Max(right, (int)item.Tag + 14);
+            }
+            lblPrimary.SetBounds(left, 6, Width - left - right, 24);
+            lblSecondary.SetBounds(left, 32, Width - left - right, 24);
         }
 
         protected override void OnPaint(PaintEventArgs e)
