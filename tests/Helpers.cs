@@ -160,14 +160,33 @@ namespace CHTEditor.Tests
         {
             ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(Folder, Exe) + "\" " + Arguments);
             info.UseShellExecute = false;
+            info.WorkingDirectory = Folder;
             Process process = Process.Start(info);
             Assert.True(process.WaitForExit(60000), Exe + " did not end");
             return process.ExitCode;
         }
 
-        protected static void KillAll(string Name)
+        /// <summary>The processes that run Exe under Mono (whose process names are all mono's).</summary>
+        protected static List<Process> Running(string Exe)
         {
-            foreach (Process p in Process.GetProcessesByName(Name))
+            List<Process> found = new List<Process>();
+            foreach (Process p in Process.GetProcesses())
+            {
+                string cmdline = "/proc/" + p.Id + "/cmdline";
+                try
+                {
+                    if (File.ReadAllText(cmdline).Split('\0').Any(a => a.EndsWith(Exe))) found.Add(p);
+                }
+                catch (IOException)
+                {
+                }
+            }
+            return found;
+        }
+
+        protected static void KillAll(string Exe)
+        {
+            foreach (Process p in Running(Exe))
             {
                 p.Kill();
                 p.WaitForExit();
