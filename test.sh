@@ -13,4 +13,4 @@ runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tool
 registry="$(mktemp -d)"
 cd build
 HOME="$registry" MONO_REGISTRY_PATH="$registry/machine" MONO_IOMAP=all \
-    xvfb-run -a mono "$runner" CHTEditor.Tests.dll -parallel none
+    xvfb-run -a mono "$runner" CHTEditor.Tests.dll -parallel none -noshadow
