@@ -290,12 +290,17 @@ namespace CHTEditor
             RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\HTC\Manila");
             object name = key.GetValue("CHTE.Language");
             object autoDownload = key.GetValue("CHTE.AutoDownloadLanguage");
+            key.Close();
             if (name == null)
             {
+                // The selector writes the choice itself; a cancel is recorded as English, so
+                // that the question is asked only once.
                 CHTEditor_LanguageSelector selector = new CHTEditor_LanguageSelector(language);
                 if (selector.ShowDialog() != DialogResult.OK)
                 {
+                    key = Registry.CurrentUser.CreateSubKey(@"Software\HTC\Manila");
                     key.SetValue("CHTE.Language", "english");
+                    key.Close();
                 }
                 selector.Dispose();
             }
@@ -316,7 +321,6 @@ namespace CHTEditor
                     // Without the service the language file in place is kept.
                 }
             }
-            key.Close();
 
             string after = File.Exists(file) ? File.ReadAllText(file) : null;
             if (after != before)

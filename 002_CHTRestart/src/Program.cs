@@ -16,9 +16,9 @@ namespace CHTRestart
 
             string path = new FileInfo(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName).DirectoryName;
             // Trailing separator is ensured so the executable name can be appended directly.
-            if (!path.EndsWith("\\"))
+            if (!path.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                path += "\\";
+                path += Path.DirectorySeparatorChar;
             }
 
             try
@@ -27,7 +27,8 @@ namespace CHTRestart
                 // meaning the parent already exited; the empty catch then launches the editor
                 // immediately. A non-numeric argument throws FormatException instead.
                 Process parent = Process.GetProcessById(int.Parse(args[0]));
-                parent.WaitForExit();
+                // WaitForExit returns at once under Mono for a process that is not our child.
+                while (!parent.HasExited) System.Threading.Thread.Sleep(100);
             }
             catch (ArgumentException)
             {
