@@ -792,36 +792,11 @@ namespace CHTEditor
                 path = dialog.FileName;
             }
 
-            // A shortcut's first line reads NN#"path" (or NN#path): take the target path.
+            // A shortcut's first line reads NN#"path", the form ExportSettings writes.
             if (path.EndsWith(".lnk", StringComparison.OrdinalIgnoreCase))
             {
-                string line = null;
-                try
-                {
-                    using (StreamReader reader = new StreamReader(path))
-                    {
-                        line = reader.ReadLine();
-                    }
-                }
-                catch
-                {
-                }
-
-                int hash = (line == null) ? -1 : line.IndexOf('#');
-                if (hash < 0)
-                {
-                    return;
-                }
-                path = line.Substring(hash + 1).Trim();
-                if (path.StartsWith("\""))
-                {
-                    int end = path.IndexOf('"', 1);
-                    path = (end < 0) ? path.Substring(1) : path.Substring(1, end - 1);
-                }
-                if (path == "")
-                {
-                    return;
-                }
+                string line = File.ReadAllLines(path)[0];
+                path = line.Substring(line.IndexOf('#') + 1).Trim('"', ' ');
             }
 
             path = path.Replace('/', '\\');
