@@ -122,6 +122,25 @@ namespace CHTEditor.Tests
         }
 
         [Fact]
+        public void FolderDialog_StoresTheOpenedFolder_CancelKeepsTheOldOne()
+        {
+            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wall" + System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(root, "Pictures"));
+            SetHome("WallpaperFolder", root);
+            CHTEditor_MainWindow window = new CHTEditor_MainWindow();
+            SensePanelItem panel = Get<SensePanelItem>(window, "panelDefaultWallpaperFolder");
+            System.Action<Form> openPictures = f => Click(Controls(f).OfType<SensePanelItem>().First(i => i.PrimaryText.EndsWith("Pictures")));
+
+            Answering(() => Click(panel), f => { openPictures(f); f.Menu.MenuItems[0].PerformClick(); });
+            Assert.Equal(root, Settings(window).DefaultWallpaperFolder);
+
+            Answering(() => Click(panel), f => { openPictures(f); f.Menu.MenuItems[1].PerformClick(); });
+            Assert.EndsWith("Pictures\\", Settings(window).DefaultWallpaperFolder);
+            Assert.True(System.IO.Directory.Exists(Settings(window).DefaultWallpaperFolder));
+            System.IO.Directory.Delete(root, true);
+        }
+
+        [Fact]
         public void ApplyWritesChangedValues_RestoreDefaultsResetsTheScreen()
         {
             SetHome("Pebble.QuickLinksMode", 3);
