@@ -166,8 +166,22 @@ namespace CHTEditor.Tests
             return process.ExitCode;
         }
 
-        /// <summary>The processes that run Exe under Mono (whose process names are all mono's).</summary>
+        /// <summary>
+        /// The processes that run Exe under Mono (whose process names are all mono's). A program
+        /// just started may not have loaded yet, so an empty answer is given only after 3 seconds.
+        /// </summary>
         protected static List<Process> Running(string Exe)
+        {
+            Stopwatch waited = Stopwatch.StartNew();
+            List<Process> found = new List<Process>();
+            while ((found = RunningNow(Exe)).Count == 0 && waited.ElapsedMilliseconds < 3000)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+            return found;
+        }
+
+        private static List<Process> RunningNow(string Exe)
         {
             List<Process> found = new List<Process>();
             foreach (Process p in Process.GetProcesses())
@@ -186,7 +200,7 @@ namespace CHTEditor.Tests
 
         protected static void KillAll(string Exe)
         {
-            foreach (Process p in Running(Exe))
+            foreach (Process p in RunningNow(Exe))
             {
                 p.Kill();
                 p.WaitForExit();

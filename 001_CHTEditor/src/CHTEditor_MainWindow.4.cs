@@ -222,17 +222,24 @@ namespace CHTEditor
 
         /// <summary>
         /// Mono names every managed process after its runtime, so there the command line tells
-        /// which one runs manila.exe.
+        /// which one runs manila.exe. A process that ends while it is looked at is not manila.
         /// </summary>
         private static bool IsManila(Process Candidate)
         {
-            if (Candidate.ProcessName.ToLower() == "manila")
+            try
             {
-                return true;
+                if (Candidate.ProcessName.ToLower() == "manila")
+                {
+                    return true;
+                }
+                string commandLine = "/proc/" + Candidate.Id + "/cmdline";
+                string[] arguments = File.Exists(commandLine) ? File.ReadAllText(commandLine).Split('\0') : new string[0];
+                return arguments.Length > 1 && arguments[0].Contains("mono") && Array.Exists(arguments, a => a.EndsWith("manila.exe"));
             }
-            string commandLine = "/proc/" + Candidate.Id + "/cmdline";
-            string[] arguments = File.Exists(commandLine) ? File.ReadAllText(commandLine).Split('\0') : new string[0];
-            return arguments.Length > 1 && arguments[0].Contains("mono") && Array.Exists(arguments, a => a.EndsWith("manila.exe"));
+            catch (Exception e) when (e is InvalidOperationException || e is IOException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
