@@ -173,7 +173,7 @@ namespace CHTEditor.Tests
         protected static List<Process> Running(string Exe)
         {
             Stopwatch waited = Stopwatch.StartNew();
-            List<Process> found = new List<Process>();
+            List<Process> found;
             while ((found = RunningNow(Exe)).Count == 0 && waited.ElapsedMilliseconds < 3000)
             {
                 System.Threading.Thread.Sleep(100);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using StedySoft.SenseSDK;
@@ -16,11 +15,6 @@ namespace CHTEditor
     /// </summary>
     public partial class CHTEditor_MainWindow : System.Windows.Forms.Form
     {
-        [DllImport("coredll.dll", CharSet = CharSet.Auto, SetLastError = true)]
-        internal static extern int SetSystemPowerState(string psState, int StateFlags, int Options);
-
-        private const int POWER_STATE_RESET = 0x00800000;
-
         /// <summary>
         /// The folder of CHTEditor.exe, ending in a separator, so that a file name can be appended
         /// directly.
@@ -247,7 +241,7 @@ namespace CHTEditor
         /// </summary>
         private void ResetPocketPC()
         {
-            SetSystemPowerState(null, POWER_STATE_RESET, 0);
+            PlatformAPIs.SetSystemPowerState(null, PlatformAPIs.POWER_STATE_RESET, 0);
         }
 
         private void ShowLockscreenWarning()

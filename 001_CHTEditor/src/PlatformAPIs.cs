@@ -20,6 +20,11 @@ namespace CHTEditor
 	/// </summary>
 	public static class PlatformAPIs
 	{
+		public const int POWER_STATE_RESET = 0x00800000;
+
+		[DllImport("coredll.dll", CharSet = CharSet.Auto, SetLastError = true)]
+		public static extern int SetSystemPowerState(string psState, int StateFlags, int Options);
+
 		[DllImport("coredll.dll", CharSet = CharSet.Auto, SetLastError = true)]
 		public static extern bool AlphaBlend(IntPtr hdcDest, int xDest, int yDest, int wDest, int hDest,
 			IntPtr hdcSrc, int xSrc, int ySrc, int wSrc, int hSrc, BlendFunction blendFunction);

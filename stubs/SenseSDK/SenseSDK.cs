@@ -297,6 +297,12 @@ namespace StedySoft.SenseSDK
 
         protected abstract void ShowStatus(ItemStatus Status);
 
+        /// <summary>A click switches the status.</summary>
+        protected override void UserClick()
+        {
+            UserSetStatus(Status == ItemStatus.On ? ItemStatus.Off : ItemStatus.On);
+        }
+
         /// <summary>Sets the status as the user did, raising OnStatusChanged.</summary>
         protected void UserSetStatus(ItemStatus NewStatus)
         {
@@ -320,11 +326,6 @@ namespace StedySoft.SenseSDK
         {
             button.Text = (Status == ItemStatus.On) ? "On" : "Off";
         }
-
-        protected override void UserClick()
-        {
-            UserSetStatus(Status == ItemStatus.On ? ItemStatus.Off : ItemStatus.On);
-        }
     }
 
     public class SensePanelCheckboxItem : SensePanelStatusItem
@@ -341,11 +342,6 @@ namespace StedySoft.SenseSDK
         protected override void ShowStatus(ItemStatus Status)
         {
             check.Checked = (Status == ItemStatus.On);
-        }
-
-        protected override void UserClick()
-        {
-            UserSetStatus(Status == ItemStatus.On ? ItemStatus.Off : ItemStatus.On);
         }
     }
 
