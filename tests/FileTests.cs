@@ -134,8 +134,11 @@ namespace CHTEditor.Tests
             Registry.CurrentUser.Flush();
             Registry.LocalMachine.Flush();
             string file = Path.Combine(mFolder, "cli");
+            string debug = Path.Combine(Folder, "chteditor_debug.txt");
+            File.Delete(debug);
             Assert.Equal(0, RunProgram("CHTEditor.exe", "/EXPORT \"" + file + "\""));
             Assert.Equal("[Settings]", File.ReadLines(file + ".cht").First());
+            Assert.False(File.Exists(debug));
             Assert.Equal(0, RunProgram("CHTEditor.exe", "/IMPORT \"" + file + ".cht\""));
             Assert.Equal(0, RunProgram("CHTEditor.exe", "\"" + file + ".cht\""));
             Assert.Single(Running("manila.exe"));

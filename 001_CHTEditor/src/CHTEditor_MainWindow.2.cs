@@ -853,7 +853,8 @@ namespace CHTEditor
                     w2.Dispose();
                 }
                 Cursor.Current = Cursors.Default;
-                SenseAPIs.SenseMessageBox.Show(language.EXPORT_COMPLETE, language.MENU_EXPORT_SETTINGS, SenseMessageBoxButtons.OK);
+                if (language != null)
+                    SenseAPIs.SenseMessageBox.Show(language.EXPORT_COMPLETE, language.MENU_EXPORT_SETTINGS, SenseMessageBoxButtons.OK);
             }
             catch (Exception ex1)
             {
