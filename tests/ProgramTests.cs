@@ -30,7 +30,7 @@ namespace CHTEditor.Tests
         }
 
         [Fact]
-        public void Exit_SavesWhenAsked_ThenRestartsTheHomeScreen_NoKeepsEverything()
+        public void Exit_SavesWhenAsked_ThenRestartsTheHomeScreen_CancelStays_NoKeepsEverything()
         {
             Process manila = StartManila();
             CHTEditor_MainWindow window = new CHTEditor_MainWindow();
@@ -43,6 +43,9 @@ namespace CHTEditor.Tests
 
             window = new CHTEditor_MainWindow();
             Click(Get<SensePanelOnOffItem>(window, "ooShowSecondHand"));
+            Answering(() => Pick(window, "mnuExit"), Button("Cancel"));
+            Assert.False(window.IsDisposed);
+            Assert.Equal(1, Settings(window).ShowSecondHand);
             Answering(() => Pick(window, "mnuExit"), Button("No"));
             Assert.Equal(0, GetHome("Pebble.ShowSecondHand"));
             Assert.Equal(restarted, Running("manila.exe").Single().Id);
@@ -77,6 +80,10 @@ namespace CHTEditor.Tests
             List<string> credits = Get<List<string>>(about, "about");
             Assert.Equal("• German translation by Hans", credits[3]);
             Assert.Equal("   Beispiel and friends", credits[4]);
+            File.WriteAllLines(LanguageFile, new string[] { "TRANSLATION_TEXT=Uebersetzung:Hans-Beispiel-Mustermann" });
+            List<string> unbroken = Get<List<string>>(new CHTEditor_About(new CHTEditor_Language()), "about");
+            Assert.Equal("• Uebersetzung:Hans-Beispiel-M", unbroken[3]);
+            Assert.Equal("   ustermann", unbroken[4]);
             Answering(() => about.ShowDialog(), f => f.Menu.MenuItems[1].PerformClick());
             Assert.True(Get<int>(about, "scrollY") > 0);
         }

@@ -108,6 +108,7 @@ namespace CHTEditor
             {
                 RegistryKey rKey = Registry.LocalMachine.OpenSubKey("Ident");
                 string name = rKey.GetValue("OrigName").ToString();
+                rKey.Close();
 
                 return (name == "HTC_HD2");
             }
@@ -152,8 +153,8 @@ namespace CHTEditor
                 // Wraps the translation credit into rows of at most 28 characters. If the cut at
                 // 28 falls inside a word, the part of that word before the cut moves to the start
                 // of the next row. For example, with the last space at index 24, characters 25–27
-                // move down. A second pass does the same for row two, and anything beyond row
-                // three stays unwrapped in row three.
+                // move down. A row with no space is cut at 28 as it is. A second pass does the same
+                // for row two, and anything beyond row three stays unwrapped in row three.
                 if (transLines.Length > 28)
                 {
 
@@ -162,7 +163,7 @@ namespace CHTEditor
                     string line2 = transLines.Substring(28);
                     string line3 = "";
 
-                    if (line1.EndsWith(" ") || line2.StartsWith(" "))
+                    if (line1.EndsWith(" ") || line2.StartsWith(" ") || line1.IndexOf(" ") < 0)
                     {
                         // Don't split	
                         line1 = line1.Trim();
@@ -180,7 +181,7 @@ namespace CHTEditor
                         line3 = line2.Substring(28);
                         line2 = line2.Substring(0, 28);
 
-                        if (line2.EndsWith(" ") || line3.StartsWith(" "))
+                        if (line2.EndsWith(" ") || line3.StartsWith(" ") || line2.IndexOf(" ") < 0)
                         {
                             // Don't split
                             line2 = line2.Trim();
@@ -286,6 +287,8 @@ namespace CHTEditor
                     maskGx.ReleaseHdc(hdcSrcMask);
                 }
 
+                maskGx.Dispose();
+
                 mask.Dispose();
                 mask = null;
 
@@ -314,6 +317,7 @@ namespace CHTEditor
             // Create the new image to draw to
             Bitmap newImage = new Bitmap(imgMaster.Image);
             Graphics gx = Graphics.FromImage(newImage);
+            SolidBrush white = new SolidBrush(Color.White);
             for (int lp = 0; lp < about.Count(); lp++)
             {
                 Font useFont = this.Font;
@@ -322,15 +326,22 @@ namespace CHTEditor
                 {
                     useFont = new Font(FontFamily.GenericSerif, this.Font.Size + 4, FontStyle.Bold);
                 }
-                gx.DrawString(about[lp], useFont, new SolidBrush(Color.White), 20, this.Height - scrollY + (lp * CINT_TEXT_HEIGHT));
+                gx.DrawString(about[lp], useFont, white, 20, this.Height - scrollY + (lp * CINT_TEXT_HEIGHT));
+                if (lp == 0)
+                {
+                    useFont.Dispose();
+                }
             }
+            white.Dispose();
 
             // alpha mask the top and bottom
             DrawAlphaMask(gx);
 
             Graphics windowGx = this.CreateGraphics();
             windowGx.DrawImage(newImage, 0, 0);
+            windowGx.Dispose();
 
+            gx.Dispose();
             newImage.Dispose();
         }
 

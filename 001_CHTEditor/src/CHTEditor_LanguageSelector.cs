@@ -245,12 +245,18 @@ namespace CHTEditor
 
                     // false overwrites any existing language file.
                     System.IO.TextWriter writer = new System.IO.StreamWriter(CHTEditor_MainWindow.ApplicationFolder + "language.txt", false);
-                    foreach (String line in content)
+                    try
                     {
-                        writer.WriteLine(line);
+                        foreach (String line in content)
+                        {
+                            writer.WriteLine(line);
+                        }
                     }
-                    writer.Close();
-                    writer.Dispose();
+                    finally
+                    {
+                        writer.Close();
+                        writer.Dispose();
+                    }
                 }
                 result = DialogResult.OK;
             }

@@ -299,6 +299,14 @@ namespace CHTEditor
                 }
                 try
                 {
+                    mSettings.LockShowToggler = CHTEditor_MainWindow.GetExportInt("Settings", "LockShowToggler", settings1);
+                }
+                catch
+                {
+                    mSettings.LockShowToggler = d.LockShowToggler;
+                }
+                try
+                {
                     mSettings.CHTLockEnabled = CHTEditor_MainWindow.GetExportInt("Settings", "CHTLockEnabled", settings1);
                 }
                 catch
@@ -571,6 +579,7 @@ namespace CHTEditor
                 {
                     // save shortcut
                     RegistryKey k1 = Registry.LocalMachine.OpenSubKey("Software\\HTC\\Manila\\Home\\" + ctr.ToString(), true);
+                    if (k1 == null) break;
                     // Integer fields go in through GetExportInt and text fields through
                     // GetExportString, so each value keeps the type ExportSettings read it as.
                     k1.SetValue("ContactFavorType", CHTEditor_MainWindow.GetExportInt(sn, "ContactFavorType", shortcuts));
@@ -583,6 +592,7 @@ namespace CHTEditor
                     k1.SetValue("IsNeedRefresh", CHTEditor_MainWindow.GetExportInt(sn, "IsNeedRefresh", shortcuts));
                     k1.SetValue("IsReadOnly", CHTEditor_MainWindow.GetExportInt(sn, "IsReadOnly", shortcuts));
                     k1.SetValue("IsSet", CHTEditor_MainWindow.GetExportInt(sn, "IsSet", shortcuts));
+                    k1.Close();
                     ctr++;
                     sn = "Shortcut" + ctr.ToString();
                 }
@@ -624,6 +634,7 @@ namespace CHTEditor
                             }
                         }
                     }
+                    rk.Close();
                 }
                 catch (Exception)
                 {
@@ -657,6 +668,7 @@ namespace CHTEditor
         {
 
             string step = "startup";
+            TextWriter wtr = null;
 
             try
             {
@@ -664,7 +676,7 @@ namespace CHTEditor
 
                 // false truncates any existing file, so an export always starts from an empty
                 // file.
-                TextWriter wtr = new StreamWriter(SettingsFile, false);
+                wtr = new StreamWriter(SettingsFile, false);
                 step = "pre-settings";
                 wtr.WriteLine("[Settings]");
                 wtr.WriteLine(string.Format("AlarmApplication={0}", mSettings.AlarmApplication));
@@ -767,6 +779,7 @@ namespace CHTEditor
                     wtr.WriteLine(string.Format("IsReadOnly={0}", SafeString(k1.GetValue("IsReadOnly"))));
                     wtr.WriteLine(string.Format("IsSet={0}", SafeString(k1.GetValue("IsSet"))));
                     wtr.WriteLine("");
+                    k1.Close();
                     ctr++;
                 }
                 step = "post-shortcuts.1";
@@ -794,6 +807,7 @@ namespace CHTEditor
                         keys.Add(n);
                     }
                 }
+                k.Close();
                 step = "post-getnames";
 
                 // Kept identical to the section list in ImportSettings.
@@ -804,6 +818,12 @@ namespace CHTEditor
                     wtr.WriteLine(string.Format("[Telnevo.{0}]", s));
                     step = "post-section.getkey." + s;
                     k = Registry.LocalMachine.OpenSubKey("Software\\HTC\\Manila\\Telnevo\\" + s, false);
+                    if (k == null)
+                    {
+                        // A section missing on the device is written empty.
+                        wtr.WriteLine("");
+                        continue;
+                    }
                     step = "pre-section." + s + ".getvalues";
                     foreach (string n in keys)
                     {
@@ -860,9 +880,10 @@ namespace CHTEditor
             {
                 // The debug file sits in ApplicationFolder and is overwritten on each failed
                 // export. It holds the step, the message and the full exception text.
+                if (wtr != null) wtr.Close();
                 string fn = ApplicationFolder;
                 if (!fn.EndsWith("\\")) fn += "\\";
-                TextWriter wtr = new StreamWriter(fn + "chteditor_debug.txt");
+                wtr = new StreamWriter(fn + "chteditor_debug.txt");
                 wtr.WriteLine(step);
                 wtr.WriteLine(ex1.Message);
                 wtr.WriteLine(ex1.ToString());

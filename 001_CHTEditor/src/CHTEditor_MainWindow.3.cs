@@ -71,18 +71,20 @@ namespace CHTEditor
             FD.ShowImportDialog();
             if( FD.DialogResult == DialogResult.Cancel )
             {
-                // The dialog is not disposed on this path, nor after a successful selection.
+                FD.Dispose();
                 return;
             }
 
             if( !ValidateSettingsFile( FD.Filename ) )
             {
+                FD.Dispose();
                 return;
             }
 
             // Now ask user if he wants to overwrite existing settings
             if( SenseMessageBox.Show( language.QUESTION_IMPORT_OVERWRITE + "?", language.MENU_IMPORT_SETTINGS, SenseMessageBoxButtons.YesNoCancel ) != DialogResult.Yes )
             {
+                FD.Dispose();
                 return;
             }
 
@@ -96,6 +98,8 @@ namespace CHTEditor
             {
                 SenseMessageBox.Show( language.IMPORT_PROBLEM, language.MENU_IMPORT_SETTINGS );
             }
+
+            FD.Dispose();
         }
 
         private void panelDefaultWallpaperFolder_OnClick( object Sender )
@@ -777,12 +781,18 @@ namespace CHTEditor
 
         private void mnuExit_Click( object sender, System.EventArgs e )
         {
-            // Answering No or Cancel throws away both reset flags, so unsaved changes never
-            // trigger a reset or a restart. Only Yes saves, and the flags stay as they were.
+            // Cancel stays in the editor. Answering No throws away both reset flags, so unsaved
+            // changes never trigger a reset or a restart. Only Yes saves, and the flags stay as
+            // they were.
             if( !CompareSettings( mSettings , mOriginalSettings ) )
             {
                 // There are unsaved changes, prompt user
-                if( SenseMessageBox.Show( language.CONFIRM_APPLY_CHANGES + "?", language.CONFIRMATION, SenseMessageBoxButtons.YesNoCancel ) == DialogResult.Yes )
+                DialogResult answer = SenseMessageBox.Show( language.CONFIRM_APPLY_CHANGES + "?", language.CONFIRMATION, SenseMessageBoxButtons.YesNoCancel );
+                if( answer == DialogResult.Cancel )
+                {
+                    return;
+                }
+                if( answer == DialogResult.Yes )
                 {
                     SaveSettings( true );
                 }
@@ -891,6 +901,7 @@ namespace CHTEditor
                 // We are validating programs only
                 if( (int)RegProgram.GetValue( "HomeServiceType" ) != 1 )
                 {
+                    RegProgram.Close();
                     index++;
                     continue;
                 }
@@ -899,6 +910,7 @@ namespace CHTEditor
                 string exePath = RegProgram.GetValue( "ExePath" ).ToString();
                 if( exePath == "" )
                 {
+                    RegProgram.Close();
                     index++;
                     continue;
                 }
@@ -906,6 +918,7 @@ namespace CHTEditor
                 // See if file exists
                 if( File.Exists( exePath ) )
                 {
+                    RegProgram.Close();
                     index++;
                     continue;
                 }
@@ -921,6 +934,7 @@ namespace CHTEditor
                 RegProgram.SetValue( "IsNeedRefresh" , 0 );
                 RegProgram.SetValue( "IsReadOnly" , 0 );
                 RegProgram.SetValue( "IsSet" , 0 );
+                RegProgram.Close();
 
                 // Changes to the shortcut keys only take effect after the home client restarts
                 // when the editor exits.

@@ -372,11 +372,15 @@ namespace CHTEditor
                 // reached. The field then stays at its default.
                 mSettings.LockOnStandby = (int)lockDevice.GetValue("enabled");
                 mOriginalSettings.LockOnStandby = mSettings.LockOnStandby;
-                // Close runs only when the read succeeds.
+                // Close runs here when the read succeeds, and in the catch when it fails.
                 lockDevice.Close();
             }
             catch
             {
+                if (lockDevice != null)
+                {
+                    lockDevice.Close();
+                }
             }
 
             try
@@ -631,6 +635,11 @@ namespace CHTEditor
             }
             catch
             {
+            }
+
+            if (mHTCSensePath != null)
+            {
+                mHTCSensePath.Close();
             }
         }
 

@@ -75,6 +75,7 @@ namespace CHTEditor
             RegistryKey rkTemp = Registry.CurrentUser.OpenSubKey("Software\\HTC\\Manila", true);   // cpl is hkey_current_user\software\htc\manila\
 
             rkTemp.SetValue(regName, currentValue);
+            rkTemp.Close();
         }
 
 
@@ -91,6 +92,7 @@ namespace CHTEditor
                 RegistryKey rkTemp = Registry.CurrentUser.OpenSubKey("Software\\HTC\\Manila", true);   // cpl is hkey_current_user\software\htc\manila\
                 currentValue = rkTemp.GetValue(regName, defaultValue);
                 originalValue = currentValue;
+                rkTemp.Close();
             }
             catch { }
         }

@@ -96,6 +96,7 @@ namespace CHTEditor
             
             // if the link is empty, just return the .lnk path
             string myLink = textReader.ReadLine();
+            textReader.Close();
             if (myLink == null)
                 return linkPath;
             
