@@ -573,8 +573,8 @@ namespace CHTEditor
                 string sn = "Shortcut" + ctr.ToString();
                 List<string> shortcuts = new List<string>();
                 // Shortcut sections are read as Shortcut0, Shortcut1, and so on, stopping at the
-                // first number with no section. A gap therefore ends the import; for example,
-                // sections 0, 1 and 3 load only 0 and 1.
+                // first number with no section or no Home key on the device. A gap therefore ends
+                // the import; for example, sections 0, 1 and 3 load only 0 and 1.
                 while (CHTEditor_MainWindow.GetExportShortcut(sn, settings1, shortcuts))
                 {
                     // save shortcut
@@ -634,6 +634,8 @@ namespace CHTEditor
                             }
                         }
                     }
+                    // The section keys stay open: under Mono, closing one key ends every open key
+                    // on the same path, and closing HomeLevel1's would end rk for later sections.
                     rk.Close();
                 }
                 catch (Exception)
