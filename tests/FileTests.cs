@@ -119,7 +119,7 @@ namespace CHTEditor.Tests
         public void RemoveDeadQuickLinks_ClearsOnlyProgramsWhoseFileIsGone()
         {
             CHTEditor_MainWindow window = new CHTEditor_MainWindow();
-            List<string> seen = Answering(() => Pick(window, "menuItem5"), Button("OK"));
+            List<string> seen = Answering(() => Pick(window, "mnuRemoveDeadQuickLinks"), Button("OK"));
             Assert.EndsWith(": 1", seen.Single());
             RegistryKey gone = Registry.LocalMachine.OpenSubKey(@"Software\HTC\Manila\Home\1");
             Assert.Equal("", gone.GetValue("ExePath"));

@@ -16,7 +16,7 @@ namespace CHTEditor
         private MenuItem mnuRestoreDefaults;
         private MenuItem mnuImportSettings;
         private MenuItem mnuExportSettings;
-        private MenuItem menuItem5;
+        private MenuItem mnuRemoveDeadQuickLinks;
         private MenuItem mnuAbout;
         private MenuItem mnuExit;
 
@@ -166,7 +166,7 @@ namespace CHTEditor
             this.mnuRestoreDefaults = new System.Windows.Forms.MenuItem();
             this.mnuImportSettings = new System.Windows.Forms.MenuItem();
             this.mnuExportSettings = new System.Windows.Forms.MenuItem();
-            this.menuItem5 = new System.Windows.Forms.MenuItem();
+            this.mnuRemoveDeadQuickLinks = new System.Windows.Forms.MenuItem();
             this.mnuAbout = new System.Windows.Forms.MenuItem();
             this.mnuExit = new System.Windows.Forms.MenuItem();
             this.listControl = new StedySoft.SenseSDK.SenseListControl();
@@ -279,7 +279,7 @@ namespace CHTEditor
             this.mnuMenu.MenuItems.Add(this.mnuRestoreDefaults);
             this.mnuMenu.MenuItems.Add(this.mnuImportSettings);
             this.mnuMenu.MenuItems.Add(this.mnuExportSettings);
-            this.mnuMenu.MenuItems.Add(this.menuItem5);
+            this.mnuMenu.MenuItems.Add(this.mnuRemoveDeadQuickLinks);
             this.mnuMenu.MenuItems.Add(this.mnuAbout);
             this.mnuMenu.MenuItems.Add(this.mnuExit);
             this.mnuMenu.Text = language.MENU;
@@ -292,8 +292,8 @@ namespace CHTEditor
             this.mnuImportSettings.Click += new System.EventHandler(this.mnuImportSettings_Click);
             this.mnuExportSettings.Text = language.MENU_EXPORT_SETTINGS;
             this.mnuExportSettings.Click += new System.EventHandler(this.mnuExportSettings_Click);
-            this.menuItem5.Text = language.MENU_REMOVE_DEAD_QUICKLINKS;
-            this.menuItem5.Click += new System.EventHandler(this.menuItem5_Click);
+            this.mnuRemoveDeadQuickLinks.Text = language.MENU_REMOVE_DEAD_QUICKLINKS;
+            this.mnuRemoveDeadQuickLinks.Click += new System.EventHandler(this.mnuRemoveDeadQuickLinks_Click);
             this.mnuAbout.Text = language.MENU_ABOUT;
             this.mnuAbout.Click += new System.EventHandler(this.mnuAbout_Click);
             this.mnuExit.Text = language.MENU_EXIT;

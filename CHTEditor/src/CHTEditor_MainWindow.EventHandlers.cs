@@ -351,19 +351,19 @@ namespace CHTEditor
 
         private void panelCustomOperator_OnClick( object Sender )
         {
-            CHTEditor_TextboxDialog NicknameDialog = new CHTEditor_TextboxDialog(language);
-            NicknameDialog.Title = language.CUSTOM_OPERATOR_MAIN;
-            NicknameDialog.LabelText = language.CUSTOM_OPERATOR_DESCRIPTION;
-            NicknameDialog.SubLabel = language.CUSTOM_OPERATOR_TIP;
-            NicknameDialog.Text = mSettings.CustomOperatorName;
-            DialogResult dr = NicknameDialog.ShowDialog();
+            CHTEditor_TextboxDialog Dialog = new CHTEditor_TextboxDialog(language);
+            Dialog.Title = language.CUSTOM_OPERATOR_MAIN;
+            Dialog.LabelText = language.CUSTOM_OPERATOR_DESCRIPTION;
+            Dialog.SubLabel = language.CUSTOM_OPERATOR_TIP;
+            Dialog.Text = mSettings.CustomOperatorName;
+            DialogResult dr = Dialog.ShowDialog();
 
             // Text is read after Dispose. This works because only the stored Text property is
             // used, not any live control.
-            NicknameDialog.Dispose();
+            Dialog.Dispose();
             if( dr == DialogResult.Cancel ) return;
 
-            mSettings.CustomOperatorName = NicknameDialog.Text;
+            mSettings.CustomOperatorName = Dialog.Text;
             panelCustomOperator.SecondaryText = SecondaryCustomOperatorText();
         }
 
@@ -883,7 +883,7 @@ namespace CHTEditor
             return true;
         }
 
-        private void menuItem5_Click( object sender, System.EventArgs e )
+        private void mnuRemoveDeadQuickLinks_Click( object sender, System.EventArgs e )
         {
             int index = 0;
             int numDead = 0;
