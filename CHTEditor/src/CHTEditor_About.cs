@@ -14,8 +14,8 @@ namespace CHTEditor
 	{
 		private System.ComponentModel.IContainer components;
 
-		private MainMenu mainMenu1;
-		private MenuItem menuItem1;
+		private MainMenu mainMenu;
+		private MenuItem mnuEmpty;
 		private MenuItem mnuOK;
         private PictureBox imgMaster;
         private System.Windows.Forms.Timer tmrScroll;
@@ -44,22 +44,22 @@ namespace CHTEditor
 		{
 			System.ComponentModel.ComponentResourceManager resources =
 				new System.ComponentModel.ComponentResourceManager(typeof(CHTEditor_About));
-			this.mainMenu1 = new System.Windows.Forms.MainMenu();
-			this.menuItem1 = new System.Windows.Forms.MenuItem();
+			this.mainMenu = new System.Windows.Forms.MainMenu();
+			this.mnuEmpty = new System.Windows.Forms.MenuItem();
 			this.mnuOK = new System.Windows.Forms.MenuItem();
             this.imgMaster = new System.Windows.Forms.PictureBox();
             this.tmrScroll = new System.Windows.Forms.Timer();
             this.SuspendLayout();
             // 
-            // mainMenu1
+            // mainMenu
             // 
-            this.mainMenu1.MenuItems.Add(this.menuItem1);
-            this.mainMenu1.MenuItems.Add(this.mnuOK);
+            this.mainMenu.MenuItems.Add(this.mnuEmpty);
+            this.mainMenu.MenuItems.Add(this.mnuOK);
             // 
-            // menuItem1
+            // mnuEmpty
             // 
-            this.menuItem1.Enabled = false;
-            this.menuItem1.Text = "";
+            this.mnuEmpty.Enabled = false;
+            this.mnuEmpty.Text = "";
             // 
             // mnuOK
             // 
@@ -68,9 +68,9 @@ namespace CHTEditor
             // 
             // imgMaster
             // 
-            this.imgMaster.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
-                        | System.Windows.Forms.AnchorStyles.Left)
-                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.imgMaster.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom
+                        | System.Windows.Forms.AnchorStyles.Left
+                        | System.Windows.Forms.AnchorStyles.Right;
             this.imgMaster.Image = ((System.Drawing.Image)(resources.GetObject("imgMaster.Image")));
             this.imgMaster.Location = new System.Drawing.Point(0, 0);
             this.imgMaster.Name = "imgMaster";
@@ -89,7 +89,7 @@ namespace CHTEditor
             this.ClientSize = new System.Drawing.Size(480, 748);
             this.Controls.Add(this.imgMaster);
             this.Location = new System.Drawing.Point(0, 0);
-            this.Menu = this.mainMenu1;
+            this.Menu = this.mainMenu;
             this.Name = "CHTEditor_About";
             this.Text = "CHTEditor_About";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
@@ -253,7 +253,6 @@ namespace CHTEditor
             if (isHD2)
             {
                 Bitmap mask = new Bitmap(imgMaster.Image);
-                SolidBrush black = new SolidBrush(Color.White);
                 Graphics maskGx = Graphics.FromImage(mask);
 
                 // Pass 0 covers the top 135 px fully opaque. Passes 1–24 blend 5 px bands starting
@@ -291,10 +290,6 @@ namespace CHTEditor
 
                 mask.Dispose();
                 mask = null;
-
-                black.Dispose();
-                black = null;
-                
             }
             else
             {
