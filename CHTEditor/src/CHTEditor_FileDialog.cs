@@ -328,7 +328,7 @@ namespace CHTEditor
 		/// <summary>
 		/// Orders FileInfo entries by Name with string.Compare. Both arguments must be FileInfo.
 		/// </summary>
-		public class FilesDescendingComparer : IComparer
+		public class FilesByNameComparer : IComparer
 		{
 			public int Compare(object x, object y)
 			{
@@ -340,7 +340,7 @@ namespace CHTEditor
 		{			
 			DirectoryInfo directory = new DirectoryInfo(Folder);
 			FileInfo[] files = directory.GetFiles(SearchPattern);
-			Array.Sort(files, new FilesDescendingComparer());
+			Array.Sort(files, new FilesByNameComparer());
 
 			SensePanelItem newItem;
 

@@ -121,11 +121,11 @@ namespace CHTEditor
             //Get a list of installed languages
             Cursor cursor = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
-            List<String> s = new List<String>();
+            List<String> languages = new List<String>();
             try
             {
             	global::CHTEditor.CHTEditor.CHTEditorWS ws = new global::CHTEditor.CHTEditor.CHTEditorWS();	
-                s = new List<String>(ws.GetLanguages());
+                languages = new List<String>(ws.GetLanguages());
                 ws.Dispose();
             }
             catch
@@ -143,20 +143,20 @@ namespace CHTEditor
             // English is added here rather than taken from the service list, because choosing it
             // deletes the language file instead of downloading one. Sorting afterwards puts it in
             // alphabetical order.
-            s.Add("English");
-            s.Sort();
+            languages.Add("English");
+            languages.Sort();
 
             //Setup the language list to allow for the language switching
             SensePanelRadioItem currentItem = null;
-            for (int iLoop = 0; iLoop < s.Count; iLoop++)
+            for (int iLoop = 0; iLoop < languages.Count; iLoop++)
             {
                 SensePanelRadioItem item = new SensePanelRadioItem();
-                item.PrimaryText = s[iLoop];
+                item.PrimaryText = languages[iLoop];
                 item.GroupName = "LANGUAGE";
                 // mLanguageName is kept in lower case (see radioItem_OnStatusChanged), so item
                 // text is lowered before comparing. A stored value with other casing matches
                 // nothing, and no item starts selected.
-                if (s[iLoop].ToLower() == mLanguageName)
+                if (languages[iLoop].ToLower() == mLanguageName)
                 {
                     item.Status = ItemStatus.On;
                     currentItem = item;

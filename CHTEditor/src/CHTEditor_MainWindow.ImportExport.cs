@@ -858,10 +858,9 @@ namespace CHTEditor
                     {
                         Directory.CreateDirectory(sp);
                     }
-                    string fn = SettingsFile;
                     // Keeps the file name after the last backslash. For example, "\\My
                     // Documents\\home.cht" becomes "home.cht".
-                    fn = SettingsFile.Substring(SettingsFile.LastIndexOf("\\") + 1);
+                    string fn = SettingsFile.Substring(SettingsFile.LastIndexOf("\\") + 1);
                     // Swaps the extension while keeping the dot, so "home.cht" becomes "home.lnk".
                     // The constructor guarantees a ".cht" ending, so a dot is always present.
                     fn = fn.Substring(0, fn.LastIndexOf(".") + 1) + "lnk";
